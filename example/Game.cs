@@ -103,9 +103,13 @@ public static class Game
         if (Engine.scene != "Main")
             return line;
         var player = GameObject.FindGameObjectWithTag("Player");
-        var position = player?.transform.position;
-        line += player == null ? ": player dead" :
-            $": player at ({position?.x:0.00}, {position?.y:0.00}) facing {facings[player.GetComponent<Animator>().GetInteger("State")]}";
+        if (player == null)
+            line += ": player dead";
+        else
+        {
+            Vector2 at = player.transform.position;
+            line += $": player at ({at.x:0.00}, {at.y:0.00}) facing {facings[player.GetComponent<Animator>().GetInteger("State")]}";
+        }
         var hearts = Enumerable.Range(1, 3).Count(i => !GameObject.FindGameObjectWithTag("Heart" + i).GetComponent<Animator>().GetBool("Dead"));
         var tank = GameObject.FindGameObjectWithTag("SoulTank").GetComponent<SoulControl>();
         return line + $", hearts {hearts}, eggs {GameObject.FindGameObjectsWithTag("Egg").Length}" +

@@ -52,9 +52,8 @@ namespace UnityEngine
                 script.started = true;
                 Call(script, "Start");
             }
-            foreach (var script in scripts.Where(s => s.started))
-                if (script.enabled)
-                    Call(script, "Update");
+            foreach (var script in scripts.Where(s => s.started && s.enabled))
+                Call(script, "Update");
 
             foreach (var body in live.SelectMany(o => o.components).OfType<Rigidbody2D>())
                 body.Move();
