@@ -105,11 +105,11 @@ public class PlayerController : MonoBehaviour
     {
         // The heart index equals the remaining health: going from 3 to 2 darkens Hearts[2]. The >=
         // 0 guard keeps repeated hits from indexing below zero.
-        currentHealth--;
+        currentHealth -= dmg;
         
         // Shade Heart sprites black depending on the amount of HP lost
-        if (currentHealth >= 0)
-			Hearts[currentHealth].GetComponent<Animator>().SetBool("Dead", true);
+        for (int i = currentHealth + dmg - 1; i >= currentHealth && i >= 0; i--)
+			Hearts[i].GetComponent<Animator>().SetBool("Dead", true);
 			
         // Take away control
         if (currentHealth <= 0)
