@@ -43,15 +43,14 @@ public class SoulControl : MonoBehaviour
     public void dumpSouls()
     {
         Animator transAnim = GameObject.FindGameObjectWithTag("Transmitter").GetComponent<Animator>();
-        // These branches test against 10 rather than maxSouls, so the two must match. With 0 souls
-        // nothing fires and the score gains 0.
-        if (currentSouls > 0 && currentSouls < 10)
+        // With 0 souls nothing fires and the score gains 0.
+        if (currentSouls > 0 && currentSouls < maxSouls)
         {
             transAnim.SetBool("Big", false);
             transAnim.SetTrigger("Shoot");
-            GameObject beam = Instantiate(beamPrefab);
+            Instantiate(beamPrefab);
         }
-        else if (currentSouls == 10)
+        else if (currentSouls == maxSouls)
         {
             transAnim.SetBool("Big", true);
             transAnim.SetTrigger("Shoot");
