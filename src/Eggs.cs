@@ -93,7 +93,7 @@ public class Eggs : MonoBehaviour
                         transform.position.y + 1);
             }
 
-            // Note that the monster has "stolen" the egg, tell the EggSpawnBehaviour
+            // Note that the monster has "stolen" the egg, tell the EggSpawningBehaviour
             gameObject.GetComponentInParent<EggSpawningBehaviour>().EggDestroyed(gameObject);
 
             // EggDestroyed must run first so that the spawn slot and count are returned.
